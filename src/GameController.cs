@@ -85,10 +85,11 @@ public class GameController : MonoBehaviour
         if (col.gameObject.tag == "Enemy")
         {
             health = health - 100;
-            // Each enemy hit removes a fifth of the bar.
+            // Each enemy hit removes a fifth of the bar. Float steps leave about 3e-8 after the
+            // fifth, so less than half a step counts as empty.
             damage.fillAmount = damage.fillAmount - 0.2f;
 
-            if (damage.fillAmount <= 0)
+            if (damage.fillAmount < 0.1f)
             {
                
                 Popwindows.instance.LevelFail();
@@ -158,7 +159,7 @@ public class GameController : MonoBehaviour
         gameObject.GetComponent<BikeControl>().enabled = true;
         gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 
-        parkings[ActiveNo].SetActive(true);
+        parkings[randno()].SetActive(true);
         
 
         levelup = false;

@@ -37,6 +37,8 @@ public class allAds : MonoBehaviour {
 		// Handlers are attached before LoadInterstitialAd, so the first load event is not missed.
 		SA_Singleton<AndroidAdMobController>.instance.OnInterstitialLoaded += OnInterstisialsLoaded;
 		SA_Singleton<AndroidAdMobController>.instance.OnInterstitialOpened += OnInterstisialsOpen;
+		SA_Singleton<AndroidAdMobController>.instance.OnInterstitialLoaded += OnInterstitialLoaded;
+		SA_Singleton<AndroidAdMobController>.instance.OnAdInAppRequest += OnInAppRequest;
 		SA_Singleton<AndroidAdMobController>.instance.LoadInterstitialAd ();
 
 		AppLovin.InitializeSdk();
@@ -50,6 +52,8 @@ AppTrackerUnitySDK.AppTrackerAndroid.onModuleClosedEvent += onModuleClosedEvent;
 AppTrackerUnitySDK.AppTrackerAndroid.onModuleFailedEvent += onModuleFailedEvent;
 AppTrackerUnitySDK.AppTrackerAndroid.onModuleLoadedEvent += onModuleLoadedEvent;
 AppTrackerUnitySDK.AppTrackerAndroid.onModuleCachedEvent += onModuleCachedEvent;
+AppTrackerUnitySDK.AppTrackerAndroid.onModuleClickedEvent += onModuleClickedEvent;
+AppTrackerUnitySDK.AppTrackerAndroid.onMediaFinishedEvent += onMediaFinishedEvent;
 
 AppTrackerUnitySDK.AppTrackerAndroid.loadModuleToCache("inapp");
 
