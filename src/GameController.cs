@@ -61,7 +61,7 @@ public class GameController : MonoBehaviour
         }
 
         // Once icon has been found, every later Update returns here, so the level-up check below
-        // only runs while icon is still null.
+        // only runs while icon is still null; LevelUp sets gameEnd, so it runs once.
         if (icon == null)
         {
             icon = GameObject.Find("Item[Button](Clone)");
@@ -71,7 +71,7 @@ public class GameController : MonoBehaviour
             return;
 
         
-        if (levelDelivery == PizzaDelivered)
+        if (levelDelivery == PizzaDelivered && !Popwindows.gameEnd)
             Popwindows.instance.LevelUp();
         
 

@@ -100,7 +100,8 @@ public class GameTests
 		LevelScene.Run("wait 1");
 		Assert.Equal(5000, PlayerPrefs.GetInt("PlayerScore"));
 		Assert.False(s.hud.success.activeSelf);
-		LevelScene.Run("wait 1.1");
+		// One win sound: LevelUp runs once, not every frame after the delivery.
+		Assert.Single(Output(() => LevelScene.Run("wait 1.1")).Split('\n'), l => l.StartsWith("sound win"));
 		Assert.Equal(5000, PlayerPrefs.GetInt("PlayerScore"));
 		Assert.True(s.hud.success.activeSelf);
 	}
