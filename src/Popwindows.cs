@@ -288,10 +288,10 @@ public class Popwindows : MonoBehaviour {
 			.Where (level => level.groupId == group.id && level.type == MadLevel.Type.Other)
 				.OrderBy (level => level.order);
 		
-		MadLevelConfiguration.Level level_o = levels.FirstOrDefault ();
+		MadLevelConfiguration.Level otherLevel = levels.FirstOrDefault ();
 		
-		if (level_o != null) {
-			MadLevel.LoadLevelByName (level_o.name);
+		if (otherLevel != null) {
+			MadLevel.LoadLevelByName (otherLevel.name);
 		} else {
 			// otherwise we cannot resolve this
 			Debug.LogError ("Cannot found level to get back to :-(");

@@ -86,14 +86,14 @@ AppTrackerUnitySDK.AppTrackerAndroid.loadModuleToCache("inapp");
 	public void ShowAd (string zone = "rewardedVideo")
 	{
 		ShowOptions options = new ShowOptions ();
-		options.resultCallback = AdCallbackhanler;
+		options.resultCallback = AdCallbackHandler;
 		
 		if (Advertisement.IsReady (zone)) {
 			Advertisement.Show (zone, options);
 		}
 	}
 	
-	private void AdCallbackhanler (ShowResult result)
+	private void AdCallbackHandler (ShowResult result)
 	{
 		switch (result) {
 		case ShowResult.Finished:
