@@ -3,8 +3,7 @@ public static class ParsePushesStub
 	/// <summary>
 	/// Starts with an empty handler, so raising it never hits null.
 	/// </summary>
-	public static event System.Action<string,System.Collections.Generic.Dictionary<string,object>> OnPushReceived = new System.Action<string,System.Collections.Generic.Dictionary<string,object>>
-    ((string message, System.Collections.Generic.Dictionary<string, object> payload) => { }); 
+	public static event System.Action<string,System.Collections.Generic.Dictionary<string,object>> OnPushReceived = (message, payload) => { };
 		
 
     

@@ -94,8 +94,7 @@ public class Popwindows : MonoBehaviour {
 		if (!gameEnd) {
 			if (myTimer > 0) {
 				myTimer -= Time.deltaTime;
-				int time = Mathf.FloorToInt (myTimer);
-				timer.text = time.ToString ();
+				timer.text = Mathf.FloorToInt (myTimer).ToString ();
 			} else if (myTimer <= 1) {
 				myTimer = 0;
 				LevelFail ();
